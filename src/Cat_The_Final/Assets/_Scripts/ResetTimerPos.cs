@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ResetTimerPos : MonoBehaviour 
+{
+	public Vector3 resetPos;
+		
+	void OnDisable()
+	{
+		transform.localPosition = resetPos;
+	}
+}
