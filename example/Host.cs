@@ -50,6 +50,14 @@ public static class Host
 	{
 		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
+		try { Command(words); }
+		catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.WriteLine(e.Message); }
+		if (StandIn.QuitRequested) Console.WriteLine("Application.Quit: the game ends");
+		return !StandIn.QuitRequested && words[0] != "quit";
+	}
+
+	static void Command(string[] words)
+	{
 		switch (words[0] + "/" + words.Length)
 		{
 			case "wait/2": StandIn.Wait(Number(words[1])); break;
@@ -60,11 +68,9 @@ public static class Host
 			case "up/1": StandIn.Release(); break;
 			case "key/2": StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
 			case "screen/1": Console.Write(Screen()); break;
-			case "quit/1": return false;
+			case "quit/1": break;
 			default: Console.WriteLine(Commands); break;
 		}
-		if (StandIn.QuitRequested) Console.WriteLine("Application.Quit: the game ends");
-		return !StandIn.QuitRequested;
 	}
 
 	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
