@@ -106,8 +106,8 @@ public static partial class Scenes
 
 		GameObject title = new GameObject("Title");
 		title.transform.parent = menu.transform;
-		Tablet(title, new Vector3(0f, 3f, 0f), new Vector3(0f, 9f, 0f), new Vector3(0.8f, 0.8f, 1f));
-		gameMenu.title = Mover(title, new Vector3(0f, 9f, 0f), new Vector3(0f, 2.5f, 0f));
+		TabletAdjustment tablet = Tablet(title, new Vector3(0f, 3f, 0f), new Vector3(0f, 9f, 0f), new Vector3(0.8f, 0.8f, 1f));
+		gameMenu.title = tablet.interfaceMove = Mover(title, new Vector3(0f, 9f, 0f), new Vector3(0f, 2.5f, 0f));
 		GameObject logo = Sprite("TitleLogo", title, 0f, 0f);
 		TitleTween titleTween = logo.AddComponent<TitleTween>();
 		titleTween.tweenScale = Popper(logo, false, false);
@@ -171,14 +171,15 @@ public static partial class Scenes
 		return musicSwitch;
 	}
 
-	// Menu layout for tablets (4:3 screens).
-	static void Tablet(GameObject obj, Vector3 position, Vector3 positionOff, Vector3 scale)
+	// Menu layout for tablets (4:3 screens); it comes before the object's tween, whose OnEnable uses it.
+	static TabletAdjustment Tablet(GameObject obj, Vector3 position, Vector3 positionOff, Vector3 scale)
 	{
 		TabletAdjustment adjustment = obj.AddComponent<TabletAdjustment>();
 		adjustment.tabletPos = position;
 		adjustment.tabletPosOff = positionOff;
 		adjustment.tabletScale = scale;
 		adjustment.targetTrans = obj.transform;
+		return adjustment;
 	}
 
 	static void Play(GameController game, AudioController audio)

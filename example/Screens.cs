@@ -219,6 +219,7 @@ public static partial class Scenes
 		GameObject heads = Sprite("CatHeads", root, 0f, 0f);
 		Mover(heads, new Vector3(-12f, -1f, 0f), new Vector3(-7f, -1f, 0f));
 		board.catHeads = new GameObject[] { heads };
+		heads.SetActive(false);
 
 		board.titleWorldObj = Sprite("WorldTitle", root, 0f, 0f);
 		board.titleWorldTween = Title(board.titleWorldObj);

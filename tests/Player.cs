@@ -103,7 +103,8 @@ public static class Player
 		}
 	}
 
-	// Keeps the mouse away from the cats for a while, a small drag every few frames; false if caught.
+	// Keeps the mouse away from the cats for a while, a small drag every few frames; false if caught
+	// (or, given a condition, if it did not come).
 	public static bool Dodge(float seconds, Func<bool> until = null)
 	{
 		for (float time = 0f; time < seconds; time += 0.1f)
@@ -129,6 +130,6 @@ public static class Player
 			Do("wait 0.08");
 			if (!GameController.instance.gameRunning) return false;
 		}
-		return true;
+		return until == null || until();
 	}
 }
