@@ -35,3 +35,41 @@ public class GameOverTests
 		Assert.Equal(best.ToString(), Player.Text("BestText"));
 	}
 }
+
+public class GameOverRuleTests
+{
+	[Fact]
+	public void TheBestScoreIsKeptAcrossRestarts()
+	{
+		Player.Start();
+		Player.PlayRound();
+		int best = Player.GetCaught();
+		Player.Start(folder: Player.Folder);
+		Player.Do("wait 1", "tap Leaderboard", "wait 3");
+		Assert.Equal(best.ToString(), Player.Text("YourBestScore"));
+	}
+
+	[Fact]
+	public void TheGameOverScreenGoesBackToTheMenuAfterThirtyIdleSeconds()
+	{
+		Player.Start();
+		Player.PlayRound();
+		Player.GetCaught();
+		Player.Do("wait 28");
+		Assert.False(Player.Shows("Play"));
+		Player.Do("wait 3");
+		Assert.True(Player.Shows("Play") && !Player.Shows("NewHighScore"));
+	}
+
+	[Fact]
+	public void EscapeLeavesTheLeaderboardForTheGameOverScreen_ThenTheGameOverScreenForTheMenu()
+	{
+		Player.Start();
+		Player.PlayRound();
+		Player.GetCaught();
+		Player.Do("wait 1", "tap Leaderboard", "wait 3", "key Escape", "wait 2");
+		Assert.True(Player.Shows("ScoreScreen") && !Player.Shows("Back"));
+		Player.Do("key Escape", "wait 2");
+		Assert.True(Player.Shows("Play") && !Player.Shows("ScoreScreen"));
+	}
+}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Parse;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +15,20 @@ public static class Player
 	public static StringWriter Log;
 	public static string Folder;
 
-	public const string NoFriends = "{\"id\":\"7\",\"name\":\"Ann Lee\",\"permissions\":[\"email\",\"publish_actions\"]}";
+	public const string Molly = "100004237158961";
 
-	public static void Start(string scene = "Game", string screen = "1136x640", string account = null, string folder = null)
+	public static string Account(string permissions, string more = "")
+	{
+		return "{\"id\":\"7\",\"name\":\"Ann Lee\",\"permissions\":[" + permissions + "]" + more + "}";
+	}
+
+	// The account is the JSON of the person Facebook signs in as (default: the shipped one); best, the
+	// best score already kept in the prefs.
+	public static void Start(string scene = "Game", string screen = "1136x640", string account = null, string folder = null, int best = -1)
 	{
 		Folder = folder ?? Path.Combine(Path.GetTempPath(), "nippycats-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
+		if (best >= 0) File.WriteAllText(Path.Combine(Folder, "prefs.json"), "{\"HighScore\":" + best + "}");
 		Log = new StringWriter();
 		Console.SetOut(Log);
 		List<string> args = new List<string> { "--scene", scene, "--screen", screen, "--seed", "1",
@@ -40,6 +49,29 @@ public static class Player
 	public static GameObject Find(string name)
 	{
 		return StandIn.Objects.Where(o => o.name == name && o.activeInHierarchy).OrderBy(o => o.transform.position.z).FirstOrDefault();
+	}
+
+	public static void SaveRow(string name, string facebookId, int highScore, bool banned = false)
+	{
+		ParseObject row = new ParseObject("Player");
+		row["name"] = name;
+		if (facebookId != null) row["facebookId"] = facebookId;
+		row["highScore"] = highScore;
+		if (banned) row["isBanned"] = true;
+		row.SaveAsync().Wait();
+	}
+
+	public static List<ParseObject> Rows(string className)
+	{
+		return ParseObject.GetQuery(className).FindAsync().Result.ToList();
+	}
+
+	// The rows of a leaderboard list, top first: "rank name score".
+	public static List<string> Board(string list)
+	{
+		Transform content = Find(list + "Content").transform;
+		return StandIn.Objects.Where(o => o.transform.parent == content && o.activeInHierarchy).OrderByDescending(o => o.transform.position.y)
+			.Select(o => string.Join(" ", new[] { "Rank", "Name", "Score" }.Select(part => o.transform.Find(part).GetComponent<tk2dTextMesh>().text))).ToList();
 	}
 
 	public static bool Shows(string name) { return Find(name) != null; }
