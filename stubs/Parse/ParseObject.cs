@@ -14,7 +14,6 @@ namespace Parse
 
 		public ParseObject(string className)
 		{
-			if (string.IsNullOrEmpty(className)) throw new ArgumentException("A class name is needed.", "className");
 			this.className = className;
 		}
 

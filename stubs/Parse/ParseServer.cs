@@ -28,46 +28,15 @@ namespace Parse
 			{
 				Dictionary<string, Dictionary<string, Dictionary<string, object>>> loaded =
 					new Dictionary<string, Dictionary<string, Dictionary<string, object>>>();
-				if (value != null && File.Exists(value))
+				Dictionary<string, object> classes = value != null && File.Exists(value)
+					? (Dictionary<string, object>)Facebook.MiniJSON.Json.Deserialize(File.ReadAllText(value)) : new Dictionary<string, object>();
+				foreach (KeyValuePair<string, object> cls in classes)
 				{
-					using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(value)))
-					{
-						foreach (JsonProperty cls in doc.RootElement.EnumerateObject())
-						{
-							Dictionary<string, Dictionary<string, object>> rows = new Dictionary<string, Dictionary<string, object>>();
-							foreach (JsonProperty row in cls.Value.EnumerateObject())
-								rows[row.Name] = (Dictionary<string, object>)FromJson(row.Value);
-							loaded[cls.Name] = rows;
-						}
-					}
+					loaded[cls.Key] = ((Dictionary<string, object>)cls.Value).ToDictionary(row => row.Key, row => (Dictionary<string, object>)row.Value);
 				}
 				store = loaded;
 				dataFile = value;
 				ParseUser.CurrentUser = null;
-			}
-		}
-
-		static object FromJson(JsonElement e)
-		{
-			switch (e.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> obj = new Dictionary<string, object>();
-					foreach (JsonProperty p in e.EnumerateObject()) obj[p.Name] = FromJson(p.Value);
-					return obj;
-				case JsonValueKind.Array:
-					return e.EnumerateArray().Select(FromJson).ToList();
-				case JsonValueKind.String:
-					return e.GetString();
-				case JsonValueKind.Number:
-					long whole;
-					return e.TryGetInt64(out whole) ? (object)whole : e.GetDouble();
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				default:
-					return null;
 			}
 		}
 
@@ -90,24 +59,11 @@ namespace Parse
 			}
 			string id = objectId;
 			while (id == null || (objectId == null && rows.ContainsKey(id))) id = NewId(10);
-			Dictionary<string, object> before;
-			bool existed = rows.TryGetValue(id, out before);
 			rows[id] = Copy(fields);
 			if (dataFile != null)
 			{
-				try
-				{
-					string json = JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true });
-					string folder = Path.GetDirectoryName(Path.GetFullPath(dataFile));
-					Directory.CreateDirectory(folder);
-					File.WriteAllText(dataFile, json);
-				}
-				catch (Exception e)
-				{
-					if (existed) rows[id] = before;
-					else rows.Remove(id);
-					throw new ParseException(ParseException.OtherCause, "The server could not store the " + className + ": " + e.Message);
-				}
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(dataFile)));
+				File.WriteAllText(dataFile, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
 			}
 			return id;
 		}
