@@ -125,8 +125,8 @@ public static partial class Scenes
 		ButtonLogo buttonLogo = facebookLogo.AddComponent<ButtonLogo>();
 		buttonLogo.target = facebookLogo;
 		buttonLogo.message = "LaunchPage";
-		gameMenu.facebookButton = Mover(facebookLogo, new Vector3(-12f, -4f, 0f), new Vector3(-7.5f, -4f, 0f));
-		Switch(Sprite("MusicSwitch", menu, 7.5f, -4f), "MenuInterface");
+		gameMenu.facebookButton = Mover(facebookLogo, new Vector3(-12f, -4f, 0f), new Vector3(-5.8f, -4f, 0f));
+		Switch(Sprite("MusicSwitch", menu, 5.8f, -4f), "MenuInterface");
 
 		SpawnerMenu spawner = new GameObject("SpawnerMenu").AddComponent<SpawnerMenu>();
 		spawner.gameCamera = camera;

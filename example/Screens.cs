@@ -43,7 +43,7 @@ public static partial class Scenes
 		bestTween.highscoreText = Mover(highScoreText, new Vector3(0f, 9f, 0f), new Vector3(0f, 1.6f, 0f));
 		bestTween.cat = Mover(Sprite("NewBestCat", best, 0f, 0f), new Vector3(-12f, 0f, 0f), new Vector3(-6f, -0.5f, 0f));
 		bestTween.advertisement = Mover(Sprite("NewBestAd", best, 0f, 0f), new Vector3(0f, -9f, 0f), new Vector3(0f, -4.5f, 0f));
-		bestTween.musicSwitch = Mover(Switch(Sprite("MusicSwitch", best, 0f, 0f), Tap).gameObject, new Vector3(12f, -4f, 0f), new Vector3(7.5f, -4f, 0f));
+		bestTween.musicSwitch = Mover(Switch(Sprite("MusicSwitch", best, 0f, 0f), Tap).gameObject, new Vector3(12f, -4f, 0f), new Vector3(5.8f, -4f, 0f));
 		bestTween.logo = Mover(Sprite("Logo", best, 0f, 0f), new Vector3(0f, 9f, 0f), new Vector3(0f, 4.3f, 0f));
 		HighscoreStamp stamp1 = Stamp("Stamp1", best, -4f, 1.5f, 1);
 		HighscoreStamp stamp2 = Stamp("Stamp2", best, 4f, 1.5f, 2);
@@ -65,8 +65,8 @@ public static partial class Scenes
 
 	static void GameOverExtras(GameObject screen)
 	{
-		Collider(Sprite("Marathon", screen, 6.5f, 1.5f), null, 1.5f, 1.5f).gameObject.AddComponent<Marathon>();
-		GameObject cat = Sprite("GameOverCat", screen, -6.5f, 1.5f);
+		Collider(Sprite("Marathon", screen, 5.5f, 1.5f), null, 1.5f, 1.5f).gameObject.AddComponent<Marathon>();
+		GameObject cat = Sprite("GameOverCat", screen, -5.5f, 1.5f);
 		cat.AddComponent<GameOverCat>().animator = Animator(cat, "GameOverCat_Lick");
 	}
 
@@ -205,7 +205,7 @@ public static partial class Scenes
 		board.facebookController = facebook;
 
 		GameObject back = Button("Back", root, Tap, root, "UnloadLeaderboard");
-		Mover(back, new Vector3(-12f, 4.2f, 0f), new Vector3(-6.5f, 4.2f, 0f));
+		Mover(back, new Vector3(-12f, 4.2f, 0f), new Vector3(-5.2f, 4.2f, 0f));
 		GameObject tabs = Sprite("LeaderboardSwitch", root, 0f, 0f);
 		Collider(tabs, Tap, 3f, 1.2f);
 		LeaderboardSwitch tabSwitch = tabs.AddComponent<LeaderboardSwitch>();
@@ -214,7 +214,7 @@ public static partial class Scenes
 		tabSwitch.world_activeSprite = tabSwitch.friend_activeSprite = 1;
 		tabSwitch.world_deactiveSprite = tabSwitch.friend_deactiveSprite = 0;
 		tabSwitch.leaderboardController = board;
-		Mover(tabs, new Vector3(12f, 4.2f, 0f), new Vector3(6.5f, 4.2f, 0f));
+		Mover(tabs, new Vector3(12f, 4.2f, 0f), new Vector3(5.2f, 4.2f, 0f));
 		board.baseObjs = new GameObject[] { back, tabs };
 		GameObject heads = Sprite("CatHeads", root, 0f, 0f);
 		Mover(heads, new Vector3(-12f, -1f, 0f), new Vector3(-7f, -1f, 0f));
