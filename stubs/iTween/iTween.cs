@@ -10,15 +10,13 @@ public class iTween : MonoBehaviour
 	public enum EaseType
 	{
 		linear,
-		easeInQuad,
 		easeOutQuad,
 		easeInOutQuad,
 		easeInQuart,
 		easeOutQuart,
 		easeInBack,
 		easeOutBack,
-		easeInBounce,
-		easeOutBounce
+		easeInBounce
 	}
 
 	public enum LoopType
@@ -206,7 +204,6 @@ public class iTween : MonoBehaviour
 		float u = 1f - t;
 		switch (type)
 		{
-			case EaseType.easeInQuad: return t * t;
 			case EaseType.easeOutQuad: return 1f - u * u;
 			case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
 			case EaseType.easeInQuart: return t * t * t * t;
@@ -214,7 +211,6 @@ public class iTween : MonoBehaviour
 			case EaseType.easeInBack: return t * t * ((s + 1f) * t - s);
 			case EaseType.easeOutBack: return 1f - u * u * ((s + 1f) * u - s);
 			case EaseType.easeInBounce: return 1f - Bounce(u);
-			case EaseType.easeOutBounce: return Bounce(t);
 			default: return t;
 		}
 	}
