@@ -158,8 +158,8 @@ namespace UnityEngine
 
 		static void Send(Tuple<Collider, Collider> pair, string message)
 		{
-			if (pair.Item1.gameObject.activeInHierarchy) StandIn.Message(pair.Item1.gameObject, message, pair.Item2, true);
-			if (pair.Item2.gameObject.activeInHierarchy) StandIn.Message(pair.Item2.gameObject, message, pair.Item1, true);
+			pair.Item1.gameObject.SendMessage(message, pair.Item2, SendMessageOptions.DontRequireReceiver);
+			pair.Item2.gameObject.SendMessage(message, pair.Item1, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -80,10 +80,7 @@ namespace UnityEngine
 			StartPending();
 			foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
 			destroyQueue.Clear();
-			foreach (GameObject obj in becameVisible.ToArray())
-			{
-				if (obj.activeInHierarchy) Message(obj, "OnBecameVisible");
-			}
+			foreach (GameObject obj in becameVisible.ToArray()) obj.SendMessage("OnBecameVisible", SendMessageOptions.DontRequireReceiver);
 			becameVisible.Clear();
 			if (levelToLoad != null)
 			{
@@ -166,7 +163,7 @@ namespace UnityEngine
 					behaviour.awoken = true;
 					Call(behaviour, "Awake", false, null);
 				}
-				bool live = active && behaviour.enabledSelf && obj.activeInHierarchy;
+				bool live = obj.activeInHierarchy && behaviour.enabledSelf;
 				if (live == behaviour.live) continue;
 				behaviour.live = live;
 				if (live)
@@ -245,17 +242,15 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace);
+				Report(e.InnerException);
 			}
 			return true;
 		}
 
-		internal static void Message(GameObject obj, string methodName, object value = null, bool hasValue = false)
+		// A script's exception is logged and the frame goes on, as in Unity.
+		static void Report(Exception e)
 		{
-			foreach (Component component in obj.components.ToArray())
-			{
-				if (component is MonoBehaviour && !component.destroyed) Call(component, methodName, hasValue, value);
-			}
+			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
 		// Runs a coroutine until its next yield, or its end.
@@ -267,7 +262,7 @@ namespace UnityEngine
 				try { more = coroutine.routine.MoveNext(); }
 				catch (Exception e)
 				{
-					Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+					Report(e);
 					more = false;
 				}
 				if (!more || !coroutines.Contains(coroutine))
