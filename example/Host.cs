@@ -75,10 +75,16 @@ public static class Host
 
 	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
-	// The screen point of the named active object; the nearest to the camera when several share the name.
+	// The named active object, the nearest to the camera when several share the name; null when none.
+	public static GameObject Find(string name)
+	{
+		return StandIn.Objects.Where(o => o.name == name && o.activeInHierarchy).OrderBy(o => o.transform.position.z).FirstOrDefault();
+	}
+
+	// The screen point of the named active object.
 	public static Vector3 PointOf(string name)
 	{
-		GameObject obj = StandIn.Objects.Where(o => o.name == name && o.activeInHierarchy).OrderBy(o => o.transform.position.z).FirstOrDefault();
+		GameObject obj = Find(name);
 		if (obj == null) throw new ArgumentException("no active object named " + name);
 		return Camera.main.WorldToScreenPoint(obj.transform.position);
 	}

@@ -104,8 +104,7 @@ public static partial class Scenes
 		GameMenu gameMenu = menu.AddComponent<GameMenu>();
 		gameMenu.gameController = game;
 
-		GameObject title = new GameObject("Title");
-		title.transform.parent = menu.transform;
+		GameObject title = Place("Title", menu);
 		TabletAdjustment tablet = Tablet(title, new Vector3(0f, 3f, 0f), new Vector3(0f, 9f, 0f), new Vector3(0.8f, 0.8f, 1f));
 		gameMenu.title = tablet.interfaceMove = Mover(title, new Vector3(0f, 9f, 0f), new Vector3(0f, 2.5f, 0f));
 		GameObject logo = Sprite("TitleLogo", title, 0f, 0f);
@@ -138,8 +137,7 @@ public static partial class Scenes
 
 	static InterfaceTweenMove MenuCat(GameObject menu, string name, float fromX, float toX)
 	{
-		GameObject cat = new GameObject(name);
-		cat.transform.parent = menu.transform;
+		GameObject cat = Place(name, menu);
 		GameObject body = Sprite(name + "Body", cat, 0f, 0f);
 		CatTween catTween = body.AddComponent<CatTween>();
 		catTween.tweenScale = body.AddComponent<InterfaceTweenScale>();
@@ -236,9 +234,7 @@ public static partial class Scenes
 		script.speedOffset = 0.6f;
 		script.turboCat = turbo;
 		script.sleepEffect = Sprite("SleepEffect", cat, 0.5f, 0.6f);
-		script.scrunchPivotPoint = new GameObject("ScrunchPivot").transform;
-		script.scrunchPivotPoint.parent = cat.transform;
-		script.scrunchPivotPoint.localPosition = new Vector3(0f, 0.6f, 0f);
+		script.scrunchPivotPoint = Place("ScrunchPivot", cat, 0f, 0.6f).transform;
 		GameObject scrunch = Sprite("Scrunch", null, 0f, 0f, -0.1f);
 		StandIn.MakePrefab(scrunch);
 		scrunch.AddComponent<ScrunchRotateAround>().scrunchSprites = new int[] { 0, 1, 2 };
@@ -268,10 +264,8 @@ public static partial class Scenes
 		GameObject eaten = Sprite("TreatEaten", treat, 0f, 0f, 0.1f);
 		eaten.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 		distraction.distractionEatenFade = eaten.AddComponent<InterfaceTweenFade>();
-		distraction.landingEffect = new GameObject("LandingDust").AddComponent<ParticleSystem>();
-		distraction.landingEffect.transform.parent = treat.transform;
-		distraction.brawlEffect = new GameObject("BrawlCloud").AddComponent<ParticleSystem>();
-		distraction.brawlEffect.transform.parent = treat.transform;
+		distraction.landingEffect = Place("LandingDust", treat).AddComponent<ParticleSystem>();
+		distraction.brawlEffect = Place("BrawlCloud", treat).AddComponent<ParticleSystem>();
 		return treat;
 	}
 
@@ -285,20 +279,25 @@ public static partial class Scenes
 		camera = obj.AddComponent<Camera>();
 	}
 
-	static GameObject Sprite(string name, GameObject parent, float x, float y, float z = 0f)
+	// An object at a local position under its parent (a root when the parent is null).
+	static GameObject Place(string name, GameObject parent, float x = 0f, float y = 0f, float z = 0f)
 	{
 		GameObject obj = new GameObject(name);
 		if (parent != null) obj.transform.parent = parent.transform;
 		obj.transform.localPosition = new Vector3(x, y, z);
+		return obj;
+	}
+
+	static GameObject Sprite(string name, GameObject parent, float x, float y, float z = 0f)
+	{
+		GameObject obj = Place(name, parent, x, y, z);
 		obj.AddComponent<tk2dSprite>();
 		return obj;
 	}
 
 	static GameObject Text(string name, GameObject parent, float x, float y, string text)
 	{
-		GameObject obj = new GameObject(name);
-		if (parent != null) obj.transform.parent = parent.transform;
-		obj.transform.localPosition = new Vector3(x, y, 0f);
+		GameObject obj = Place(name, parent, x, y);
 		obj.AddComponent<tk2dTextMesh>().text = text;
 		return obj;
 	}
@@ -386,8 +385,7 @@ public static partial class Scenes
 
 	static AudioTrack Track(GameObject parent, string name, int sources, float length, bool loop)
 	{
-		GameObject obj = new GameObject(name);
-		obj.transform.parent = parent.transform;
+		GameObject obj = Place(name, parent);
 		AudioTrack track = obj.AddComponent<AudioTrack>();
 		track.sources = new AudioSource[sources];
 		for (int i = 0; i < sources; i++) track.sources[i] = Sound(obj, name, length, loop);

@@ -94,9 +94,7 @@ public static partial class Scenes
 	// The Facebook connect popup: connect, pouncing, success, whoops, permissions; Nope closes it.
 	static GameObject ConnectPopup(string name, GameObject parent, FacebookController facebook, bool useConnect, GameObject target, string successMessage, string failMessage)
 	{
-		GameObject root = new GameObject(name);
-		if (parent != null) root.transform.parent = parent.transform;
-		root.transform.localPosition = new Vector3(0f, 0f, -3f);
+		GameObject root = Place(name, parent, 0f, 0f, -3f);
 		FacebookConnectController connect = root.AddComponent<FacebookConnectController>();
 		connect.facebookController = facebook;
 		connect.useConnect = useConnect;
@@ -174,13 +172,8 @@ public static partial class Scenes
 		share.facebookObj = ConnectPopup("ShareConnect", root, facebook, false, root, "FacebookLoginSuccessful", "FacebookLoginFail");
 
 		// The board the snapshot camera takes, away from the screen.
-		GameObject board = new GameObject("SnapShot");
-		board.transform.parent = root.transform;
-		board.transform.localPosition = new Vector3(100f, 0f, 0f);
-		GameObject lens = new GameObject("SnapShotCamera");
-		lens.transform.parent = board.transform;
-		lens.transform.localPosition = new Vector3(0f, 0f, -8f);
-		share.snapShotCamera = lens.AddComponent<Camera>();
+		GameObject board = Place("SnapShot", root, 100f);
+		share.snapShotCamera = Place("SnapShotCamera", board, 0f, 0f, -8f).AddComponent<Camera>();
 		share.scoreText = Text("SnapScore", board, 0f, 1f, "0").GetComponent<tk2dTextMesh>();
 		share.captionText = Text("SnapCaption", board, 0f, -3f, "").GetComponent<tk2dTextMesh>();
 		share.glasses = new GameObject[] { Sprite("Glasses1", board, 0f, 2f), Sprite("Glasses2", board, 0f, 2f), Sprite("Glasses3", board, 0f, 2f) };
@@ -228,13 +221,10 @@ public static partial class Scenes
 		board.worldScrollInterface = Scores("WorldScores", root, out board.worldScrollTween);
 		board.friendsScrollInterface = Scores("FriendScores", root, out board.friendScrollTween);
 
-		board.prefabItemObj = new GameObject("LeaderboardRow");
-		board.prefabItemObj.transform.parent = root.transform;
+		board.prefabItemObj = Place("LeaderboardRow", root);
 		board.prefabItemObj.AddComponent<tk2dUILayout>();
 		RowText(board.prefabItemObj, "Rank", -4.5f);
-		GameObject picture = new GameObject("PlayerImage");
-		picture.transform.parent = board.prefabItemObj.transform;
-		picture.transform.localPosition = new Vector3(-3.5f, 0f, 0f);
+		GameObject picture = Place("PlayerImage", board.prefabItemObj, -3.5f);
 		picture.AddComponent<Renderer>();
 		picture.AddComponent<ProfilePicture>();
 		RowText(board.prefabItemObj, "Name", -1f);
@@ -248,14 +238,12 @@ public static partial class Scenes
 		board.loaderTweenRot.tweenIn_loop = iTween.LoopType.loop;
 		board.loaderObj.SetActive(false);
 
-		board.connectObj = new GameObject("ConnectBar");
-		board.connectObj.transform.parent = root.transform;
+		board.connectObj = Place("ConnectBar", root);
 		Mover(board.connectObj, new Vector3(-3f, -9f, 0f), new Vector3(-3f, -4f, 0f));
 		Button("Connect", board.connectObj, Tap, root, "ConnectToFacebook");
 		Text("ConnectBarMessage", board.connectObj, 0f, 0.9f, "connect to facebook");
 
-		board.bestScoreObj = new GameObject("BestScore");
-		board.bestScoreObj.transform.parent = root.transform;
+		board.bestScoreObj = Place("BestScore", root);
 		Mover(board.bestScoreObj, new Vector3(5f, -9f, 0f), new Vector3(5f, -4f, 0f), root, "TransitionOut");
 		GameObject yourBest = Text("YourBestLabel", board.bestScoreObj, 0f, 0f, "your best");
 		board.bestScore = yourBest.AddComponent<YourBest>();
@@ -283,13 +271,9 @@ public static partial class Scenes
 	// A scroll list of rows; on tablets it sits and scales for the 4:3 screen.
 	static tk2dUIScrollableArea Scores(string name, GameObject root, out InterfaceTweenMove tween)
 	{
-		GameObject list = new GameObject(name);
-		list.transform.parent = root.transform;
+		GameObject list = Place(name, root);
 		tk2dUIScrollableArea area = list.AddComponent<tk2dUIScrollableArea>();
-		GameObject content = new GameObject(name + "Content");
-		content.transform.parent = list.transform;
-		content.transform.localPosition = new Vector3(0f, 3f, 0f);
-		area.ContentLayoutContainer = content.AddComponent<tk2dUILayoutContainer>();
+		area.ContentLayoutContainer = Place(name + "Content", list, 0f, 3f).AddComponent<tk2dUILayoutContainer>();
 		tween = Mover(list, new Vector3(0f, -12f, 0f), Vector3.zero);
 		tween.tweenInOnEnable = false;
 		LeaderboardTabletAdjust adjust = list.AddComponent<LeaderboardTabletAdjust>();

@@ -46,10 +46,7 @@ public static class Player
 		foreach (string command in commands) Host.Run(command);
 	}
 
-	public static GameObject Find(string name)
-	{
-		return StandIn.Objects.Where(o => o.name == name && o.activeInHierarchy).OrderBy(o => o.transform.position.z).FirstOrDefault();
-	}
+	public static GameObject Find(string name) { return Host.Find(name); }
 
 	public static void SaveRow(string name, string facebookId, int highScore, bool banned = false)
 	{
