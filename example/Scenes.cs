@@ -86,7 +86,7 @@ public static partial class Scenes
 		game.menuFadeObj.AddComponent<BgOnDisable>().sprite = game.menuFadeObj.GetComponent<tk2dSprite>();
 		game.menuScreenTransition = Sprite("MenuTransition", null, 0f, 0f, -6f);
 		InterfaceTweenFade menuTransition = game.menuScreenTransition.AddComponent<InterfaceTweenFade>();
-		menuTransition.fadeIn_OnEnable = true;
+		menuTransition.fadeOut_OnEnable = true;
 		menuTransition.fadeOut_time = 0.5f;
 		game.menuScreenTransition.SetActive(false);
 

@@ -129,7 +129,7 @@ public static partial class Scenes
 	static InterfaceTweenFade Fade(GameObject obj, float alpha)
 	{
 		InterfaceTweenFade fade = obj.AddComponent<InterfaceTweenFade>();
-		fade.fadeOut_OnEnable = true;
+		fade.fadeIn_OnEnable = true;
 		fade.fadeIn_to = alpha;
 		fade.fadeIn_time = 0.3f;
 		fade.fadeOut_from = alpha;

@@ -46,6 +46,16 @@ public class FacebookTests
 	}
 
 	[Fact]
+	public void AfterTheTimeOutTryAgainCanStillSucceed()
+	{
+		Player.Start(account: Player.Account("\"email\",\"publish_actions\",\"user_friends\"", ",\"dialogSeconds\":20"));
+		Player.Do("wait 1", "tap Leaderboard", "wait 3", "tap Connect", "wait 17");
+		Assert.True(Player.Shows("Whoops"));
+		Player.Do("tap TryAgain", "wait 5");
+		Assert.True(FB.IsLoggedIn && Player.Shows("Success"));
+	}
+
+	[Fact]
 	public void TheFirstSignInSavesTheProfileAndThePlayer_ANewBestGoesToTheServerAndTheBoard()
 	{
 		Player.Start();
@@ -84,6 +94,17 @@ public class FacebookTests
 	}
 
 	[Fact]
+	public void ADuplicatedPlayerRowStillSignsIn()
+	{
+		Player.Start(best: 10);
+		Player.SaveRow("Molly Whiskerton", Player.Molly, 30);
+		Player.SaveRow("Molly Whiskerton", Player.Molly, 30);
+		Player.Do("wait 1", "tap Leaderboard", "wait 3", "tap Connect", "wait 4");
+		Assert.Equal(30, PlayerPrefs.GetInt("HighScore"));
+		Assert.Equal("30", Player.Text("YourBestScore"));
+	}
+
+	[Fact]
 	public void ShareSignsInTakesTheSnapshotAndPostsIt_CancelCloses()
 	{
 		Player.Start();
@@ -118,5 +139,17 @@ public class FacebookTests
 		Assert.Equal(photos, FacebookStandIn.Photos.Count);
 		Player.Do("wait 4", "tap Share", "wait 1", "tap Share", "wait 3");
 		Assert.True(Player.Shows("ShareConnect") && Player.Shows("Permissions"));
+	}
+
+	[Fact]
+	public void AShareWhoseSignInFailsClosesBackToTheGameOverScreen()
+	{
+		Player.Start(account: Player.Account("\"email\",\"publish_actions\",\"user_friends\"", ",\"cancel\":true"));
+		Player.PlayRound();
+		Player.GetCaught();
+		Player.Do("wait 1", "tap Share", "wait 1", "tap Share", "wait 3", "tap Nope", "wait 2");
+		Assert.False(Player.Shows("ShareScreen"));
+		Player.Do("key Escape", "wait 2");
+		Assert.True(Player.Shows("Play"));
 	}
 }

@@ -59,6 +59,7 @@ public class GameOverRuleTests
 		Assert.False(Player.Shows("Play"));
 		Player.Do("wait 3");
 		Assert.True(Player.Shows("Play") && !Player.Shows("NewHighScore"));
+		Assert.Equal(0f, Player.Find("MenuTransition").GetComponent<tk2dSprite>().color.a);
 	}
 
 	[Fact]

@@ -23,15 +23,15 @@ public static class Player
 	}
 
 	// The account is the JSON of the person Facebook signs in as (default: the shipped one); best, the
-	// best score already kept in the prefs.
-	public static void Start(string scene = "Game", string screen = "1136x640", string account = null, string folder = null, int best = -1)
+	// best score already kept in the prefs; seed, the run's random seed.
+	public static void Start(string scene = "Game", string screen = "1136x640", string account = null, string folder = null, int best = -1, int seed = 1)
 	{
 		Folder = folder ?? Path.Combine(Path.GetTempPath(), "nippycats-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Folder);
 		if (best >= 0) File.WriteAllText(Path.Combine(Folder, "prefs.json"), "{\"HighScore\":" + best + "}");
 		Log = new StringWriter();
 		Console.SetOut(Log);
-		List<string> args = new List<string> { "--scene", scene, "--screen", screen, "--seed", "1",
+		List<string> args = new List<string> { "--scene", scene, "--screen", screen, "--seed", seed.ToString(),
 			"--prefs", Path.Combine(Folder, "prefs.json"), "--parse-data", Path.Combine(Folder, "parse.json"), "--photos", Path.Combine(Folder, "photos") };
 		if (account != null)
 		{

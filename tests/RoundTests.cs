@@ -46,7 +46,7 @@ public class RoundTests
 	[Fact]
 	public void AnEatingCrowdMayBrawlAndKnockCatsOff()
 	{
-		Player.Start();
+		Player.Start(seed: 4);
 		Player.PlayRound();
 		Assert.True(Player.Dodge(60f, () => Player.Sound("catBrawl").Any()));
 		Assert.True(Player.Find("BrawlCloud").GetComponent<ParticleSystem>().isPlaying);

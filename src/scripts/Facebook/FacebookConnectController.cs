@@ -140,6 +140,7 @@ public class FacebookConnectController : MonoBehaviour {
 			}
 
 			connectState = ConnectState.pouncing;
+			timedOut = false;
 			yield return new WaitForSeconds(0.7f);
 
 			for(int i=0; i<pouncingObject.Length; i++){

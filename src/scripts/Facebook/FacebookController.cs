@@ -233,7 +233,7 @@ public class FacebookController : MonoBehaviour{
 				lastCheckTime = System.DateTime.Now;
 				checkTime = 10f;
 				StartCoroutine(checkInternetConnection( (bool isConnected) => {
-					CallFBInit();
+					if(isConnected){ CallFBInit(); }
 					
 				}));
 			}

@@ -41,11 +41,11 @@ public class InterfaceTweenFade : MonoBehaviour
 	{
 		if (fadeIn_OnEnable)
 		{
-			FadeOut();
+			FadeIn();
 		}	
 		else if (fadeOut_OnEnable)
 		{
-			FadeIn();
+			FadeOut();
 		}
 	}
 

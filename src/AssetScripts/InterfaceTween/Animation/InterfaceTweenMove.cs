@@ -219,7 +219,7 @@ public class InterfaceTweenMove : MonoBehaviour
 		{
 			tweenOut_targetMessage.SendMessage(tweenOut_message);
 		}
-		else if (tweenOut_deactive)
+		if (tweenOut_deactive)
 		{
 			gameObject.SetActive(false);
 		}

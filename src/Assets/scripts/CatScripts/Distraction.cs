@@ -150,7 +150,7 @@ public class Distraction : MonoBehaviour {
                 brawlCatRemoveTimer -= Time.deltaTime;
             } else {
                 if(brawlRemoveCount < brawlRemoveCountMax) {
-                    if(cats.Count > 0 && Random.Range(1, brawlRemoveCatChance) == brawlRemoveCatChance-1) {
+                    if(cats.Count > 0 && Random.Range(0, brawlRemoveCatChance) == brawlRemoveCatChance-1) {
                         brawlRemoveCount++;
                         int i = Random.Range(0, cats.Count);
                         cats[i].ButHurt();

@@ -236,7 +236,7 @@ public class Spawner : MonoBehaviour
 	//Spawns a new distraction.
 	public void DistractionSpawn()
 	{
-		int randomSpawn = Random.Range (0, distractionSpawns.Length-1);
+		int randomSpawn = Random.Range (0, distractionSpawns.Length);
 		
 		GameObject newSpawn = (GameObject)Instantiate(distractionSpawns[randomSpawn], 
 		new Vector3 (spawnLocation.x, spawnLocation.y, spawnLocation.z), transform.rotation);	

@@ -113,6 +113,8 @@ public class ParseController : MonoBehaviour
                         if (parseLoginFail != null)
                             parseLoginFail();
                         parseLoginProccess_Success = false;
+                        parseLogin_inProcess = false;
+                        yield break;
                     }
                        
                     // Save User
@@ -368,7 +370,7 @@ public class ParseController : MonoBehaviour
             if (FB.IsLoggedIn && !loggedIn)
             {
                 //Log in to Parse
-                StartCoroutine(parseLoginProcess());
+                ParseLogIn();
             }
             else if (!FB.IsLoggedIn)
             {
@@ -525,6 +527,7 @@ public class ParseController : MonoBehaviour
             if (loadedData.Count > 1)
             {
                 Debug.LogError("There are duplicate player data");
+                userPlayerData = loadedData[0];
             }
             else if (loadedData.Count == 0)
             {

@@ -172,7 +172,7 @@ public class ShareController : MonoBehaviour
         yield return new WaitForSeconds(1f);
         
         // Close out share prompt
-        gameObject.SetActive(false);
+        CloseShare();
     }
     
     public void shareSuccessful()
@@ -228,6 +228,7 @@ public class ShareController : MonoBehaviour
             
         Texture2D newCap = capture(snapShotCamera, (int)snapShotCamera.pixelWidth, (int)snapShotCamera.pixelHeight);
         captureData = newCap.EncodeToPNG();
+        Destroy(newCap);
         yield return new WaitForFixedUpdate();
         Debug.Log("captureData.Length: " + captureData.Length);
     }
