@@ -321,14 +321,14 @@ public class ParseController : MonoBehaviour
     {
         if (loggedIn && userPlayerData != null)
         {
-            int temp = userPlayerData.Get<int>("highScore");
-            if (temp < PlayerPrefs.GetInt("HighScore"))
+            int curPlayerScore = userPlayerData.Get<int>("highScore");
+            if (curPlayerScore < PlayerPrefs.GetInt("HighScore"))
             {
                 return PlayerPrefs.GetInt("HighScore");
             }
             else
             {
-                return temp;
+                return curPlayerScore;
             }
         }
         else
@@ -446,7 +446,7 @@ public class ParseController : MonoBehaviour
         else
         {
             saveUser_Success = true;
-            Debug.Log((string)currentUser["displayName"] + " - User saved to Parse");
+            Debug.Log(currentUser["displayName"] + " - User saved to Parse");
             currentUser = ParseUser.CurrentUser;
         }
         
@@ -620,7 +620,7 @@ public class ParseController : MonoBehaviour
             {
                 tempIds.Add(friendData[i].id);
             }
-            string[] friendLeaderboardIds = (tempIds.ToArray());
+            string[] friendLeaderboardIds = tempIds.ToArray();
             ParseQuery<ParseObject> query = ParseObject.GetQuery("Player")
                                 .WhereContainedIn("facebookId", friendLeaderboardIds)
                                 .WhereNotEqualTo("isBanned", true)
@@ -705,7 +705,7 @@ public class ParseController : MonoBehaviour
             
         currentUser["displayName"] = (string)userFBData["name"];
         currentUser["facebookId"] = (string)userFBData["id"];
-        Debug.Log("APICallback - success  name: " + (string)userFBData["name"]);
+        Debug.Log("APICallback - success  name: " + userFBData["name"]);
         if (userFBData.ContainsKey("gender")) 
         {
             currentUser["gender"] = (string)userFBData["gender"];
@@ -741,11 +741,10 @@ public class ParseController : MonoBehaviour
         
         Debug.Log("data received: " + result.Text);
         Dictionary<string, object> FBData = Json.Deserialize(result.Text) as Dictionary<string, object>;
-        IDictionary temp = FBData;
-        List<FriendData> temp2 = new List<FriendData>();
-        foreach (IDictionary data in (List<object>)temp["data"])
+        List<FriendData> friendList = new List<FriendData>();
+        foreach (IDictionary data in (List<object>)FBData["data"])
         {
-            Debug.Log("data: " + (string)data["name"]);
+            Debug.Log("data: " + data["name"]);
             
             FriendData fData = new FriendData();
             fData.name = (string)data["name"];
@@ -753,9 +752,9 @@ public class ParseController : MonoBehaviour
             fData.lastName = (string)data["last_name"];
             fData.id = (string)data["id"];
             fData.link = (string)data["link"];
-            temp2.Add(fData);
+            friendList.Add(fData);
         }
-        friendData = temp2.ToArray();
+        friendData = friendList.ToArray();
         friendData_Success = true;
         friendData_CallBack = true;
     }

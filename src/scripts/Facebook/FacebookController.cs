@@ -126,9 +126,7 @@ public class FacebookController : MonoBehaviour{
 
 			var data = Json.Deserialize(result.Text) as Dictionary<string, object>;
 
-			IDictionary test = data;
-
-			foreach (IDictionary item in (List<object>) test["data"])
+			foreach (IDictionary item in (List<object>) data["data"])
 			{
 				if ((string) item["permission"] == "publish_actions")
 				{

@@ -227,7 +227,7 @@ public class Spawner : MonoBehaviour
 		spawnLocation = gameCamera.ScreenToWorldPoint(new Vector3(spawnX, spawnY, 100));
 		spawnLocation.z = distractionSpawnOffSet.z;
 		
-		GameObject newSpawn = (GameObject)Instantiate(preDistractionSpawn, 
+		Instantiate(preDistractionSpawn, 
 		new Vector3 (spawnLocation.x, spawnLocation.y, spawnLocation.z), transform.rotation);		
 		
 		audioController.gameBreakLand.Play();
