@@ -54,7 +54,7 @@ public class ParseController : MonoBehaviour
     bool friendLBData_Sucess;
     
     bool pullFriendData_inProccess;
-    bool pullWordData_inProccess;
+    bool pullWorldData_inProccess;
     bool parseLogin_inProcess;
     
     /// <summary>
@@ -68,7 +68,7 @@ public class ParseController : MonoBehaviour
 
     public void PullWorldLeaderboardData()
     {
-        if (!pullWordData_inProccess)
+        if (!pullWorldData_inProccess)
             StartCoroutine(pullWorldDataProcess());
     }
     
@@ -214,7 +214,7 @@ public class ParseController : MonoBehaviour
     /// </summary>
     IEnumerator pullWorldDataProcess()
     {
-        pullWordData_inProccess = true;
+        pullWorldData_inProccess = true;
         
         // check if user needs to login first
         if (!loggedIn)
@@ -247,7 +247,7 @@ public class ParseController : MonoBehaviour
             }
         }
           
-        pullWordData_inProccess = false;
+        pullWorldData_inProccess = false;
     }
     
     IEnumerator pullFriendDataProcess()
