@@ -106,8 +106,8 @@ public class Spawner : MonoBehaviour
 	private void SpawnNewCat()
 	{
 		int randomSpawn = Random.Range (0, catSpawns.Length);
-		int randodmPosition = Random.Range(0, 4);
-		spawnPosition = (SpawnPosition)randodmPosition;
+		int randomPosition = Random.Range(0, 4);
+		spawnPosition = (SpawnPosition)randomPosition;
 		
 		float spawnX = 0;
 		float spawnY = 0;
@@ -184,8 +184,8 @@ public class Spawner : MonoBehaviour
 	public void PreDistractionSpawn()
 	{
 
-		int randodmPosition = Random.Range(0, 4);
-		spawnPosition = (SpawnPosition)randodmPosition;
+		int randomPosition = Random.Range(0, 4);
+		spawnPosition = (SpawnPosition)randomPosition;
 
 		float spawnX = 0;
 		float spawnY = 0;

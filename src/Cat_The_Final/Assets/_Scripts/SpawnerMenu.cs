@@ -63,8 +63,8 @@ public class SpawnerMenu : MonoBehaviour
 	private void SpawnNewCat()
 	{
 		int randomSpawn = Random.Range (0, catSpawns.Length);
-		int randodmPosition = Random.Range(0, 4);
-		SpawnPosition spawnPosition = (SpawnPosition)randodmPosition;
+		int randomPosition = Random.Range(0, 4);
+		SpawnPosition spawnPosition = (SpawnPosition)randomPosition;
 		
 		float spawnX = 0;
 		float spawnY = 0;
